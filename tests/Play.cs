@@ -1,0 +1,33 @@
+// Runs a scene from a fresh start with the example's commands and keeps what it printed. The engine's
+// state is global, so the tests run one at a time.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Play
+{
+    readonly StringWriter log = new StringWriter();
+
+    public Play(string scene, int seed = 1)
+    {
+        Console.SetOut(log);
+        Host.Start(scene, seed);
+    }
+
+    /// <summary>Carries out the commands; none may fail.</summary>
+    public Play Run(params string[] commands)
+    {
+        foreach (string command in commands) Host.Run(command);
+        Assert.DoesNotContain("cannot ", Printed);
+        return this;
+    }
+
+    public string Printed => log.ToString();
+
+    public static T Get<T>(string name) where T : class => GameObject.Find(name)?.GetComponent<T>();
+
+    public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
+}

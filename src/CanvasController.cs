@@ -233,17 +233,17 @@ public class CanvasController : MonoBehaviour
 		else nitro = false;
 
 
+		// The jump fires on key release, before the counter is cleared, so jumpCounter holds the
+		// time the key was held.
+		if (Input.GetKeyUp (KeyCode.LeftControl)) {
+			Jump ();
+		}
+
 		if (Input.GetKey (KeyCode.LeftControl)) {
 			jumpCounter += Time.deltaTime;
 		}
 		else
 			jumpCounter = 0;
-
-		// The jump fires on key release, so jumpCounter holds the time the key was held. Update
-		// clears it to zero on the next frame.
-		if (Input.GetKeyUp (KeyCode.LeftControl)) {
-			Jump ();
-		}
 
 	}
 
@@ -400,16 +400,15 @@ public class CanvasController : MonoBehaviour
 		GameObject[] e = GameObject.FindGameObjectsWithTag ("EnemyCar");
 
 		foreach (GameObject car in m) {
-			// Cars are thrown away from the ball with a fixed upward push. Home cars get a
-			// normalized direction. Enemy cars use the raw offset, so the push grows with
-			// distance.
+			// Cars are thrown away from the ball along the normalized direction, with a fixed
+			// upward push.
 			Vector3 dir = Vector3.Normalize (car.transform.position - ball.transform.position);
 			car.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 			car.GetComponent<Rigidbody> ().AddForce (new Vector3 (dir.x * 50000, 20000, dir.z * 50000), ForceMode.Impulse);	
 		}
 
 		foreach (GameObject car in e) {
-			Vector3 dir = car.transform.position - ball.transform.position;
+			Vector3 dir = Vector3.Normalize (car.transform.position - ball.transform.position);
 			car.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 			car.GetComponent<Rigidbody> ().AddForce (new Vector3 (dir.x * 50000, 20000, dir.z * 50000), ForceMode.Impulse);	
 		}

@@ -30,4 +30,12 @@ public class Play
     public static T Get<T>(string name) where T : class => GameObject.Find(name)?.GetComponent<T>();
 
     public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
+
+    public static Rigidbody Body(string name) => Get<Rigidbody>(name);
+
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+
+    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+
+    public static float Flat(Vector3 v) => new Vector3(v.x, 0, v.z).magnitude;
 }

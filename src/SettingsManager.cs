@@ -21,6 +21,11 @@ public class SettingsManager : MonoBehaviour {
 
     public SettingsPanel settingsPanel;
 
+    void Start()
+    {
+        SettingWarmUp();
+    }
+
     /// <summary>
     /// Copies saved prefs onto the panel. A missing key counts as 1, which means on, Easy or
     /// control 1. Setting isOn fires onValueChanged when the value changes, so any wired handler

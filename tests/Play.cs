@@ -27,6 +27,14 @@ public class Play
 
     public string Printed => log.ToString();
 
+    /// <summary>What the commands print.</summary>
+    public string Next(params string[] commands)
+    {
+        int mark = log.ToString().Length;
+        Run(commands);
+        return Printed.Substring(mark);
+    }
+
     public static T Get<T>(string name) where T : class => GameObject.Find(name)?.GetComponent<T>();
 
     public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;

@@ -102,7 +102,7 @@ public class MatchTests
 
         play.Run("wait 0.02");
         Assert.False(ball.GetComponent<Shooting>().trail[0].enabled);
-        while (ball.velocity.magnitude <= 20) play.Run("touch Ball(Clone) OnCollisionEnter MyCar(Clone)");
+        for (int i = 0; i < 50 && ball.velocity.magnitude <= 20; i++) play.Run("touch Ball(Clone) OnCollisionEnter MyCar(Clone)");
         play.Run("wait 0.02");
         Assert.True(ball.GetComponent<Shooting>().trail[0].enabled);
     }

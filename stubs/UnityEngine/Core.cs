@@ -118,7 +118,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() where T : class => gameObject.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() where T : class => gameObject.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component

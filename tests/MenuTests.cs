@@ -33,19 +33,20 @@ public class MenuTests
     [Fact]
     public void SettingsShowAndSaveTheChoices()
     {
-        new Play("Practice").Run("pref Sound 0", "pref Quality 3", "pref Control 2", "scene Menu");
+        Play play = new Play("Practice").Run("pref Sound 0", "pref Quality 3", "pref Control 2", "scene Menu");
         Assert.False(Play.Get<Toggle>("SoundToggle").isOn);
         Assert.True(Play.Get<Toggle>("MusicToggle").isOn);
         Assert.Equal("High", Play.Text("QualityText"));
         Assert.True(Play.Get<Toggle>("Control2Toggle").isOn && !Play.Get<Toggle>("Control1Toggle").isOn);
-
-        Play play = new Play("Menu").Run("click SettingsManager PrevQualityText");
-        Assert.Equal("Easy", Play.Text("QualityText"));
-        play.Run("click SettingsManager NextQualityText", "click SettingsManager NextQualityText", "click SettingsManager NextQualityText");
-        Assert.Equal("Fantastic", Play.Text("QualityText"));
-        Assert.Equal(4, PlayerPrefs.GetInt("Quality"));
         play.Run("click SettingsManager NextQualityText");
-        Assert.Equal("Fantastic", Play.Text("QualityText"));
+        Assert.True(Play.Text("QualityText") == "Fantastic" && PlayerPrefs.GetInt("Quality") == 4);
+        play.Run("click SettingsManager NextQualityText");
+        Assert.True(Play.Text("QualityText") == "Fantastic" && PlayerPrefs.GetInt("Quality") == 4);
+
+        play = new Play("Menu").Run("click SettingsManager PrevQualityText");
+        Assert.Equal("Easy", Play.Text("QualityText"));
+        play.Run("click SettingsManager NextQualityText");
+        Assert.True(Play.Text("QualityText") == "Medium" && PlayerPrefs.GetInt("Quality") == 2);
 
         foreach (string setting in new[] { "Sound", "Music", "AutoGas" })
         {

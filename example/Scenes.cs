@@ -128,7 +128,7 @@ public static class Scenes
         p.spawnPos = Spot("SpawnPos", 0, -20, 0);
         p.mapPrefabs = Many(4, i => Obj("Arena" + i, null, false));
         p.ballTransform = Many(4, i => Spot("BallSpot", i * 5 - 8, 10, 0, p.mapPrefabs[i]));
-        p.playerCarsPrefab = new[] { Car("Car", "MyCar", false) };
+        p.playerCarsPrefab = new[] { Car("Car", "MyCar", false), Car("Car2", "MyCar", false) };
         GameObject ball = Ball(new GameObject("Ball", true));
         ball.AddComponent<ShootingPractice>();
         p.ballPrefab = ball;

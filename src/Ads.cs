@@ -119,7 +119,7 @@ public class Ads : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call builds a new banner. The old one is hidden and unhooked so its load events stop
+    /// Each call builds a new banner. The old one is destroyed and unhooked so its load events stop
     /// showing or hiding the new banner.
     /// </summary>
     private void RequestBanner(int position)
@@ -128,7 +128,7 @@ public class Ads : MonoBehaviour
 
         if (bannerView != null)
         {
-            bannerView.Hide();
+            bannerView.Destroy();
             bannerView.OnAdLoaded -= this.HandleAdLoaded;
             bannerView.OnAdFailedToLoad -= this.HandleAdFailedToLoad;
         }

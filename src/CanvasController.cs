@@ -227,10 +227,11 @@ public class CanvasController : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+		// Releasing F ends the boost; the on-screen button sets it with Nitro and NitroOff.
 		if (Input.GetKey (KeyCode.F)) {
 			nitro = true;
 		}
-		else nitro = false;
+		else if (Input.GetKeyUp (KeyCode.F)) nitro = false;
 
 
 		// The jump fires on key release, before the counter is cleared, so jumpCounter holds the
@@ -242,7 +243,7 @@ public class CanvasController : MonoBehaviour
 		if (Input.GetKey (KeyCode.LeftControl)) {
 			jumpCounter += Time.deltaTime;
 		}
-		else
+		else if (!jump)
 			jumpCounter = 0;
 
 	}
@@ -271,6 +272,7 @@ public class CanvasController : MonoBehaviour
 
 	public void Jump()
 	{
+		jump = false;
 
 		if (!player.GetComponent<RCC_CarControllerV3> ().isFlying) {
 			
@@ -581,7 +583,6 @@ public class CanvasController : MonoBehaviour
 				homeLoseScoreText.text = homeScore.ToString ();
 				awayLoseScoreText.text = awayScore.ToString ();
 				controlPanel.SetActive (false);
-				AudioListener.volume = 0;
 				losePanel.SetActive (true);
 				roundLostText.GetComponent<Text> ().text = "Round Lost";
 
@@ -741,11 +742,11 @@ public class CanvasController : MonoBehaviour
 		scoreTablePanel.SetActive (false);
 
 		finishCamera.SetActive (true);
-		opponents = PlayerPrefs.GetInt ("Opponents");
+		opponents = championship ? 2 : PlayerPrefs.GetInt ("Opponents");
 
 		// The celebration scene places the player at finishPoss[0] and teammates at
-		// 1..Opponents-1, so finishPoss needs at least Opponents entries. Happy gets a different
-		// value for each teammate.
+		// 1..opponents-1, the team size (2 in a tournament), so finishPoss needs at least that many
+		// entries. Happy gets a different value for each teammate.
 		GameObject me = Instantiate (mePrefab, finishPoss [0].position, finishPoss [0].rotation) as GameObject;
 
 		// player is replaced with a new car, so playerRigidbody is taken again to keep the boost

@@ -42,18 +42,22 @@ public class DownloadBitly : MonoBehaviour
             WWW www = new WWW(Image);
             yield return www;
             downloadedImage = www.texture;
+            www.Dispose();
 
-            // The link is requested only after the image download finishes.
+            // The link is requested only after the image download finishes. A failed request keeps
+            // the store search link and the publisher text.
             WWW wwwLink = new WWW(Link);
             yield return wwwLink;
-            downloadedLink = wwwLink.text;
-            if (downloadedImage != null && downloadedLink != null)
+            if (wwwLink.error == null)
+                downloadedLink = wwwLink.text;
+            if (downloadedImage != null && wwwLink.error == null)
             {
                 // Sprite spans the whole texture with a centered pivot.
                 DownloadButtonImage.sprite = Sprite.Create(downloadedImage, new Rect(0.0f, 0.0f, downloadedImage.width, downloadedImage.height), new Vector2(0.5f, 0.5f));
                 publisherText.enabled = false;
                 ImageLight.SetActive(true);
             }
+            wwwLink.Dispose();
         }
     }
 

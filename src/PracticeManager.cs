@@ -56,7 +56,7 @@ public class PracticeManager : MonoBehaviour {
 		playerCar = PlayerPrefs.GetInt ("SelectedCar", 0);
 		PlayerPrefs.SetInt ("MoneyEarned", 0);
 
-		GameObject temp = Instantiate (playerCarsPrefab [0], spawnPos.position, spawnPos.rotation) as GameObject;
+		GameObject temp = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
 		temp.GetComponent<RCC_CarControllerV3> ().canControl = true;
 
 		player = GameObject.FindGameObjectWithTag ("MyCar");
@@ -114,6 +114,7 @@ public class PracticeManager : MonoBehaviour {
 
 	public void Jump () 
 	{
+		jump = false;
 		if (isGrounded == true) {
 			Vector3 dir = ball.transform.position - player.transform.position;
 			// The charge from holding is clamped to 1 to 2, so the upward gain is 5 to 10.
@@ -274,7 +275,7 @@ public class PracticeManager : MonoBehaviour {
 	public void DelayedInstantiate ()
 	{
 		Destroy (player);
-		GameObject temp = Instantiate (playerCarsPrefab [0], spawnPos.position, spawnPos.rotation) as GameObject;
+		GameObject temp = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
 		temp.GetComponent<RCC_CarControllerV3> ().canControl = true;
 		// The Rigidbody is re-cached so nitro and jump act on the new car.
 		playerRigidbody = temp.GetComponent<Rigidbody> ();
@@ -289,6 +290,7 @@ public class PracticeManager : MonoBehaviour {
 	{	
 		if (ball)
 		Destroy(ball);
+		CancelInvoke ("AddForceToBall");
 
 		if (shotsLeft > 0) {
 			ball = Instantiate (ballPrefab, ballTransform [randomizedMap].position, Quaternion.identity) as GameObject;

@@ -32,6 +32,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => OnAdLoaded?.Invoke(this, EventArgs.Empty);
         public void Show() => Console.WriteLine("banner shown at the " + position);
         public void Hide() => Console.WriteLine("banner hidden at the " + position);
+        public void Destroy() => Console.WriteLine("banner destroyed at the " + position);
     }
 
     public class InterstitialAd

@@ -9,7 +9,7 @@ public class EverySceneTests
         Play play = new Play("Menu");
         Assert.Contains("banner shown at the Top", play.Printed);
         Ads first = Ads.GetInstance();
-        Assert.Matches("banner hidden at the Top\\s+banner shown at the Bottom", play.Next("click Ads ChangeBannerPosition 0"));
+        Assert.Matches("banner destroyed at the Top\\s+banner shown at the Bottom", play.Next("click Ads ChangeBannerPosition 0"));
         Assert.Contains("banner hidden at the Bottom", play.Next("click Ads HideBanner"));
         Assert.Matches("interstitial shown\\s+interstitial loaded", play.Next("click Ads ShowInterstitialFirst"));
         Assert.Contains("video shown: video", play.Next("click Ads ShowVideoFirst"));
@@ -17,7 +17,7 @@ public class EverySceneTests
         string printed = play.Next("scene Match");
         Assert.Same(first, Ads.GetInstance());
         Assert.True(first);
-        Assert.Contains("banner shown at the Bottom", printed);
+        Assert.Matches("banner destroyed at the Bottom\\s+banner shown at the Bottom", printed);
         Assert.Contains("interstitial loaded", printed);
         Assert.Single(EngineLoop.Objects, g => g.name == "Ads");
     }

@@ -85,6 +85,14 @@ public class MatchTests
         Assert.True(view.distance == 4 && !Play.Shown("SideCamera"));
         play.Run("click CanvasController ChangeCamera");
         Assert.Equal(6, view.distance);
+
+        play = new Play("Match").Run(KickOff).Run("click CanvasController Nitro", "wait 1");
+        car = Play.Body("MyCar(Clone)");
+        Assert.InRange(car.velocity.magnitude, 12.2f, 12.8f);
+        play.Run("click CanvasController NitroOff", "click CanvasController PreJump", "wait 1.5", "click CanvasController Jump");
+        Assert.InRange(car.velocity.y, 7.4f, 7.6f);
+        play.Run("wait 4", "click CanvasController Jump");
+        Assert.InRange(car.velocity.y, 4.9f, 5.1f);
     }
 
     [Fact]

@@ -10,16 +10,18 @@ public class PracticeTests
     [Fact]
     public void PracticeStartsStillThenServesTheBallOnTheArenaPicked()
     {
-        Play play = new Play("Menu").Run("pref MoneyEarned 700", "scene Practice", "wait 1");
+        Play play = new Play("Menu").Run("pref MoneyEarned 700", "pref SelectedCar 1", "scene Practice", "wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt("MoneyEarned"));
         Assert.Single(GameObject.FindGameObjectsWithTag("MyCar"));
-        Assert.NotNull(Play.Get<ShotScript>("Car(Clone)"));
+        Assert.NotNull(Play.Get<ShotScript>("Car2(Clone)"));
         Assert.Equal(0, Time.timeScale);
         Assert.Null(GameObject.Find("Ball(Clone)"));
         play.Run("click PracticeManager Pause");
         Assert.Equal("Score", Play.Text("PauseType"));
         Assert.Equal("$0", Play.Text("PauseScore"));
         Assert.Equal(0, Time.timeScale);
+        play.Run("click PracticeManager Resume", "touch OutOfLine OnTriggerEnter Car2(Clone)", "wait 1.6");
+        Assert.True(Play.Shown("Car2(Clone)") && !Play.Shown("Car(Clone)"));
 
         var arenas = new HashSet<int>();
         for (int seed = 1; arenas.Count < 4; seed++)
@@ -73,6 +75,12 @@ public class PracticeTests
             Assert.Same(newCar, GameObject.Find("Car(Clone)"));
         }
 
+        play = new Play("Practice", 13).Run(Started).Run("wait 4");
+        Assert.True(Play.Shown("Arena2"));
+        float once = Play.Flat(Play.Body("Ball(Clone)").velocity);
+        play.Run("touch NoobTrigger OnTriggerEnter Ball(Clone)", "wait 5.6");
+        Assert.Equal(once, Play.Flat(Play.Body("Ball(Clone)").velocity), 3);
+
         foreach (int best in new[] { 300, 2000 })
         {
             play = new Play("Menu").Run($"pref BestPracticeScore {best}", "scene Practice").Run(Started);
@@ -94,6 +102,10 @@ public class PracticeTests
         float rising = car.velocity.y;
         play.Run("click PracticeManager Jump");
         Assert.Equal(rising, car.velocity.y);
+        play.Run("wait 2", "click PracticeManager PreJump", "wait 1.5", "click PracticeManager Jump");
+        Assert.InRange(car.velocity.y, 7.4f, 7.6f);
+        play.Run("wait 4", "click PracticeManager Jump");
+        Assert.InRange(car.velocity.y, 4.9f, 5.1f);
 
         play.Run("click PracticeManager Nitro", "wait 1");
         Assert.InRange(Play.Flat(car.velocity), 12.2f, 12.8f);

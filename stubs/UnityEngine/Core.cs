@@ -129,12 +129,14 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awoken, started;
 
-        public void Invoke(string methodName, float time) => EngineLoop.At(EngineLoop.now + time, this, () => EngineLoop.Call(this, methodName));
+        public void Invoke(string methodName, float time) => EngineLoop.At(EngineLoop.now + time, this, () => EngineLoop.Call(this, methodName), methodName);
+
+        public void CancelInvoke(string methodName) => EngineLoop.Cancel(this, methodName);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Repeat(methodName, EngineLoop.now + time, repeatRate);
 
         void Repeat(string methodName, double due, float repeatRate) =>
-            EngineLoop.At(due, this, () => { EngineLoop.Call(this, methodName); Repeat(methodName, due + repeatRate, repeatRate); });
+            EngineLoop.At(due, this, () => { EngineLoop.Call(this, methodName); Repeat(methodName, due + repeatRate, repeatRate); }, methodName);
 
         public void StartCoroutine(IEnumerator routine) => EngineLoop.Step(new EngineLoop.Routine { owner = this, body = routine });
     }
@@ -197,7 +199,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        class Timer { public double due; public Object owner; public Action act; }
+        class Timer { public double due; public Object owner; public Action act; public string name; }
         internal class Routine { public MonoBehaviour owner; public IEnumerator body; public double until; public int frame; }
 
         /// <summary>The scene's objects, active or not.</summary>
@@ -241,8 +243,7 @@ namespace UnityEngine
             Each("Update");
             foreach (Timer t in timers.Where(t => t.due <= now + Slack).OrderBy(t => t.due).ToArray())
             {
-                timers.Remove(t);
-                if (t.owner) t.act();
+                if (timers.Remove(t) && t.owner) t.act();
             }
             foreach (Routine r in routines.ToArray())
             {
@@ -280,7 +281,9 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray()) Wake(g);
         }
 
-        internal static void At(double due, Object owner, Action act) => timers.Add(new Timer { due = due, owner = owner, act = act });
+        internal static void At(double due, Object owner, Action act, string name = null) => timers.Add(new Timer { due = due, owner = owner, act = act, name = name });
+
+        internal static void Cancel(Object owner, string name) => timers.RemoveAll(t => t.owner == owner && t.name == name);
 
         internal static void Step(Routine r)
         {

@@ -45,7 +45,10 @@ namespace UnityEngine
     /// <summary>Fetches a file:// or http:// address when it is made; a coroutine that yields it goes on next frame.</summary>
     public class WWW
     {
-        readonly byte[] bytes;
+        byte[] bytes;
+
+        /// <summary>Null when the download succeeded.</summary>
+        public readonly string error;
 
         public WWW(string url)
         {
@@ -57,6 +60,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 bytes = new byte[0];
+                error = e.Message;
                 Debug.Log("WWW " + url + ": " + e.Message);
             }
         }
@@ -67,6 +71,9 @@ namespace UnityEngine
         public Texture2D texture => bytes.Length >= 24 && Encoding.ASCII.GetString(bytes, 1, 3) == "PNG" ? new Texture2D(Int(16), Int(20)) : null;
 
         int Int(int at) => bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
+
+        /// <summary>Lets go of the downloaded data.</summary>
+        public void Dispose() => bytes = null;
     }
 
     public enum KeyCode { F, LeftControl, R }

@@ -79,8 +79,8 @@ public class CanvasController : MonoBehaviour
 	public GameObject roundWonText;
 	public GameObject roundLostText;
 
-	GameObject[] cars1;
-	GameObject[] cars2;
+	GameObject[] myCars;
+	GameObject[] enemyCars;
 
 	public Text WinButton;
 	public Text LoseButton;
@@ -177,23 +177,23 @@ public class CanvasController : MonoBehaviour
 		else
 			Camera.main.GetComponent<AudioSource> ().mute = true;
 
-		foreach(GameObject cars  in maps)
-			cars.SetActive (false);
+		foreach(GameObject map  in maps)
+			map.SetActive (false);
 
 		if (PlayerPrefs.GetInt ("Control", 1) == 1)
 			RCC_Settings.Instance.useAccelerometerForSteering = false;
 		else
 			RCC_Settings.Instance.useAccelerometerForSteering = true;
 
-		Renderer m = enemyPrefab.transform.FindChild ("Chassis").transform.FindChild ("CarMiniBody").gameObject.GetComponent<Renderer> ();
+		Renderer enemyBody = enemyPrefab.transform.FindChild ("Chassis").transform.FindChild ("CarMiniBody").gameObject.GetComponent<Renderer> ();
 			
-		Renderer m2 = mePrefab.transform.FindChild ("Chassis").transform.FindChild ("CarMiniBody").gameObject.GetComponent<Renderer> ();
+		Renderer myBody = mePrefab.transform.FindChild ("Chassis").transform.FindChild ("CarMiniBody").gameObject.GetComponent<Renderer> ();
 	
 		if (PlayerPrefs.GetInt ("Mode", 0) == 1) {
-			m.sharedMaterial = countrymaterials [PlayerPrefs.GetInt ("FriendlyAway")];
+			enemyBody.sharedMaterial = countrymaterials [PlayerPrefs.GetInt ("FriendlyAway")];
 			enemyNumber.SetTexture ("_MainTex", numbers [5]);
 		} else {
-			m.sharedMaterial = countrymaterials [PlayerPrefs.GetInt ("Opponent")];
+			enemyBody.sharedMaterial = countrymaterials [PlayerPrefs.GetInt ("Opponent")];
 			enemyNumber.SetTexture ("_MainTex", numbers [5]);
 		}
 
@@ -636,16 +636,16 @@ public class CanvasController : MonoBehaviour
 
 	void ResetPos()
 	{
-		cars1 = GameObject.FindGameObjectsWithTag ("MyCar");
-		cars2 = GameObject.FindGameObjectsWithTag ("EnemyCar");
+		myCars = GameObject.FindGameObjectsWithTag ("MyCar");
+		enemyCars = GameObject.FindGameObjectsWithTag ("EnemyCar");
 
 
-		foreach (GameObject car in cars1) {
+		foreach (GameObject car in myCars) {
 			Destroy (car);
 		}
 
 
-		foreach (GameObject car in cars2) {
+		foreach (GameObject car in enemyCars) {
 			Destroy (car);
 		}
 	}
@@ -680,15 +680,15 @@ public class CanvasController : MonoBehaviour
 
 	public void AfterGoalReset()
 	{
-		cars1 = GameObject.FindGameObjectsWithTag ("MyCar");
-		cars2 = GameObject.FindGameObjectsWithTag ("EnemyCar");
+		myCars = GameObject.FindGameObjectsWithTag ("MyCar");
+		enemyCars = GameObject.FindGameObjectsWithTag ("EnemyCar");
 
-		foreach (GameObject car in cars1) {
+		foreach (GameObject car in myCars) {
 			Destroy (car);
 		}
 
 
-		foreach (GameObject car in cars2) {
+		foreach (GameObject car in enemyCars) {
 			Destroy (car);
 		}
 
@@ -710,16 +710,16 @@ public class CanvasController : MonoBehaviour
 
 	public void DestroyCars()
 	{
-		cars1 = GameObject.FindGameObjectsWithTag ("MyCar");
-		cars2 = GameObject.FindGameObjectsWithTag ("EnemyCar");
+		myCars = GameObject.FindGameObjectsWithTag ("MyCar");
+		enemyCars = GameObject.FindGameObjectsWithTag ("EnemyCar");
 
 
-		foreach (GameObject car in cars1) {
+		foreach (GameObject car in myCars) {
 			Destroy (car);
 		}
 
 
-		foreach (GameObject car in cars2) {
+		foreach (GameObject car in enemyCars) {
 			Destroy (car);
 		}
 
@@ -756,10 +756,10 @@ public class CanvasController : MonoBehaviour
 		player.GetComponent<RCC_CarControllerV3> ().DisableAudioSources ();
 		player.GetComponent<Animator> ().enabled = true;
 		for (int i = 1; i < opponents; i++) {
-			GameObject mm = Instantiate (teamMate1Prefab, finishPoss [i].position, finishPoss [i].rotation) as GameObject;
-			mm.GetComponent<Animator> ().enabled = true;
-			mm.GetComponent<Animator> ().SetInteger ("Happy", i);
-			mm.GetComponent<ForwardAi> ().DisableAudioSources ();
+			GameObject teamMate = Instantiate (teamMate1Prefab, finishPoss [i].position, finishPoss [i].rotation) as GameObject;
+			teamMate.GetComponent<Animator> ().enabled = true;
+			teamMate.GetComponent<Animator> ().SetInteger ("Happy", i);
+			teamMate.GetComponent<ForwardAi> ().DisableAudioSources ();
 		}
 
 		EndGameCalculation ();

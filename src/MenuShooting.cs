@@ -41,10 +41,10 @@ public class MenuShooting : MonoBehaviour {
     /// </summary>
     public void ShotRandomDirection(Vector3 inputPos)
     {
-        int forwardRadom = Random.Range(20, 50);
+        int forwardRandom = Random.Range(20, 50);
         int upRandom = Random.Range(10,20);
         int rightRandom = Random.Range(-25,35);
-        Vector3 forwardSpeed = transform.forward*forwardRadom*5;
+        Vector3 forwardSpeed = transform.forward*forwardRandom*5;
         Vector3 upSpeed = transform.up * upRandom;
         Vector3 rightSpeed = transform.right * rightRandom;
         myRigidbody.AddForceAtPosition(forwardSpeed, inputPos);

@@ -56,8 +56,8 @@ public class PracticeManager : MonoBehaviour {
 		playerCar = PlayerPrefs.GetInt ("SelectedCar", 0);
 		PlayerPrefs.SetInt ("MoneyEarned", 0);
 
-		GameObject temp = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
-		temp.GetComponent<RCC_CarControllerV3> ().canControl = true;
+		GameObject car = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
+		car.GetComponent<RCC_CarControllerV3> ().canControl = true;
 
 		player = GameObject.FindGameObjectWithTag ("MyCar");
 		playerRigidbody = player.GetComponent<Rigidbody> ();
@@ -275,13 +275,13 @@ public class PracticeManager : MonoBehaviour {
 	public void DelayedInstantiate ()
 	{
 		Destroy (player);
-		GameObject temp = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
-		temp.GetComponent<RCC_CarControllerV3> ().canControl = true;
+		GameObject car = Instantiate (playerCarsPrefab [playerCar], spawnPos.position, spawnPos.rotation) as GameObject;
+		car.GetComponent<RCC_CarControllerV3> ().canControl = true;
 		// The Rigidbody is re-cached so nitro and jump act on the new car.
-		playerRigidbody = temp.GetComponent<Rigidbody> ();
+		playerRigidbody = car.GetComponent<Rigidbody> ();
 		animationisOn = false;
 		SpawnBall ();
-		player = temp;
+		player = car;
 		player.AddComponent<ShotScript> ();
 	}
 

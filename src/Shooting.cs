@@ -48,20 +48,20 @@ public class Shooting : MonoBehaviour {
     {
         if (target.gameObject.tag == "MyCar")
         {
-            Vector3 fromPosToPos = canvasController.awayGate.transform.position - transform.position;
-            Vector3 speed = target.gameObject.transform.forward/5 + fromPosToPos * 
+            Vector3 toGate = canvasController.awayGate.transform.position - transform.position;
+            Vector3 force = target.gameObject.transform.forward/5 + toGate * 
                 (target.gameObject.GetComponent<Rigidbody>().velocity.magnitude/25);
-            myRigidbody.AddForce(speed);
+            myRigidbody.AddForce(force);
             audioS.Play();
         }
 
         else if (target.gameObject.tag == "EnemyCar")
         {
             // The enemy pushes toward homeGate, scaling by speed/15 with forward/10.
-            Vector3 fromPosToPos = canvasController.homeGate.transform.position - transform.position;
-            Vector3 speed = target.gameObject.transform.forward/10 + fromPosToPos * 
+            Vector3 toGate = canvasController.homeGate.transform.position - transform.position;
+            Vector3 force = target.gameObject.transform.forward/10 + toGate * 
                 (target.gameObject.GetComponent<Rigidbody>().velocity.magnitude/15);
-            myRigidbody.AddForce(speed);
+            myRigidbody.AddForce(force);
             audioS.Play();
         }
     }

@@ -35,7 +35,7 @@ public class Shooting : MonoBehaviour {
             trail[1].enabled = false;
             trail[0].Clear();
             trail[1].Clear();
-            // 残留特效需要手动清零，否则残留的特效会在原地停留
+            // Leftover trails must be cleared by hand, or they stay behind where the ball slowed.
         }
     }
 

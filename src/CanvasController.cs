@@ -549,14 +549,13 @@ public class CanvasController : MonoBehaviour
 
 	public void EndGameCalculation()
 	{
-		bool isWon = true;
 		fadePanel.SetActive (false);
 
 		controlPanel.SetActive (false);
 
 		if (championship) {
 			
-			if (win == isWon) {
+			if (win == true) {
 				
 				finishCamera.GetComponent<AudioSource> ().clip = youwinSound;
 				finishCamera.GetComponent<AudioSource> ().Play ();
@@ -596,7 +595,7 @@ public class CanvasController : MonoBehaviour
 
 		else {
 
-			if (win == isWon) {
+			if (win == true) {
 
 				finishCamera.GetComponent<AudioSource> ().clip = youwinSound;
 				finishCamera.GetComponent<AudioSource> ().Play ();
@@ -665,13 +664,12 @@ public class CanvasController : MonoBehaviour
 			Destroy (ball);
 		}
 
-		GameObject obj = Instantiate (ballPrefab, new Vector3 (-66, 12, 0), Quaternion.identity) as GameObject;
-		ball = obj;
+		ball = Instantiate (ballPrefab, new Vector3 (-66, 12, 0), Quaternion.identity) as GameObject;
 
 		// The kick-off nudge is sideways only, with an integer from -5 to 4, since the upper bound
 		// of the int Range is excluded. A zero drops the ball straight.
 		int rand = UnityEngine.Random.Range (-5, 5);
-		obj.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, rand), ForceMode.Impulse);
+		ball.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, rand), ForceMode.Impulse);
 
 		// Each kick-off starts a new recording, so a replay after a goal covers only the play
 		// since the last reset.
@@ -700,10 +698,9 @@ public class CanvasController : MonoBehaviour
 			Destroy (ball);
 		}
 
-		GameObject obj = Instantiate (ballPrefab, new Vector3 (-66, 12, 0), Quaternion.identity) as GameObject;
-		ball = obj;
+		ball = Instantiate (ballPrefab, new Vector3 (-66, 12, 0), Quaternion.identity) as GameObject;
 		int rand = UnityEngine.Random.Range (-5, 5);
-		obj.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, rand), ForceMode.Impulse);
+		ball.GetComponent<Rigidbody> ().AddForce (new Vector3 (0, 0, rand), ForceMode.Impulse);
 
 		Everyplay.StartRecording ();
 	}
@@ -896,9 +893,6 @@ public class CanvasController : MonoBehaviour
 						coindouble2.interactable = false;
 						videoWatched = true;
 					}
-					else
-						return;
-					return;
 				}});
 		}
 

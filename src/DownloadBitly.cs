@@ -24,15 +24,15 @@ public class DownloadBitly : MonoBehaviour
         {
             ImageLight = GameObject.Find("Download_Light_Animation");
             DownloadButton = GameObject.Find("Download_Button");
-            DownloadButtonImage = DownloadButton.gameObject.GetComponent<Image>();
-            publisherText = GameObject.Find("Download_Button_Publisher_Text").gameObject.GetComponent<Text>();
+            DownloadButtonImage = DownloadButton.GetComponent<Image>();
+            publisherText = GameObject.Find("Download_Button_Publisher_Text").GetComponent<Text>();
         }
         catch (System.Exception ex)
         {
             Debug.Log(ex);
         }
 
-        publisherText.text = publisherName.ToString();
+        publisherText.text = publisherName;
 
         // Store search fallback set before downloading, so ButtonClick opens a store page offline
         // or while requests are still pending.

@@ -26,7 +26,7 @@ public class HomeGoalScoredTrigger : MonoBehaviour
             canvasController.Goal();
 			HUDTextInfo t = new HUDTextInfo(this.transform, string.Format("${0}", "500"));
 			// Random.Range with integer arguments excludes the maximum, so the size is 30 to 49.
-			t.Size = (int)Random.Range(30, 50);
+			t.Size = Random.Range(30, 50);
 			t.Color = Color.green;
 			t.AnimationSpeed = 0.2f;
 			t.VerticalPositionOffset = 1f;

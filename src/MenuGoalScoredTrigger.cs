@@ -32,7 +32,7 @@ public class MenuGoalScoredTrigger : MonoBehaviour
             GetComponent<AudioSource>().Play();
             menuManager.UpdateMoney(-money);
 			HUDTextInfo t = new HUDTextInfo(this.transform, string.Format("${0}", money.ToString()));
-			t.Size = (int)Random.Range(15, 20);
+			t.Size = Random.Range(15, 20);
 			t.Color = Color.green;
 			t.VerticalPositionOffset = 3f;
 			HUDRoot.NewText(t);

@@ -26,7 +26,7 @@ public class PracticeGoalScoredTrigger : MonoBehaviour {
 			target.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 			StartCoroutine (Goal ());
 
-			HUDTextInfo word = new HUDTextInfo(transform, string.Format("${0}", (500.ToString() )) );
+			HUDTextInfo word = new HUDTextInfo(transform, string.Format("${0}", 500) );
 			word.Size = Random.Range(15, 20);
 			word.Color = Color.green;
 			word.VerticalPositionOffset = 3f;

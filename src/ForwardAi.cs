@@ -19,8 +19,10 @@ public class ForwardAi : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate ()
 	{
+		if (!canControl || !(enemystriker || mystriker))
+			return;
 		GameObject ball = GameObject.FindGameObjectWithTag ("Ball");
-		if (!canControl || !(enemystriker || mystriker) || ball == null)
+		if (ball == null)
 			return;
 
 		Vector3 dir = ball.transform.position - transform.position;
